@@ -1,0 +1,15 @@
+using UnityEngine;
+
+
+public class thebigdie : MonoBehaviour
+{
+    public gamedm gameManager;
+
+    void OnTriggerEnter(Collider other)
+    {
+        if (other.CompareTag("kiw"))
+        {
+            gameManager.GameOver();
+        }
+    }
+}
