@@ -1,0 +1,35 @@
+// Stand-in for Unity's scene manager and TextMeshPro, not Unity's code (see UnityEngine.cs).
+namespace UnityEngine.SceneManagement
+{
+    public record struct Scene(int buildIndex);
+
+    public static class SceneManager
+    {
+        // The host's scene builders, by build index.
+        public static readonly List<Action> scenes = [];
+        static Scene active;
+        static int? pending;
+
+        public static Scene GetActiveScene() => active;
+        public static void LoadScene(int sceneBuildIndex) => pending = sceneBuildIndex;
+
+        // Before a frame: drops every object and builds the scene asked for.
+        internal static void Apply()
+        {
+            if (pending is int index)
+            {
+                pending = null;
+                PlayerLoop.objects.Clear();
+                active = new(index);
+                scenes[index]();
+            }
+        }
+    }
+}
+
+namespace TMPro
+{
+    public class TextMeshProUGUI : UnityEngine.MonoBehaviour
+    {
+    }
+}
