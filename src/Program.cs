@@ -1,5 +1,4 @@
-// The start: the host's part, as Unity's scene file and player would do it. It builds the scene in code, then
-// runs one frame for each typed line and prints the state after it.
+// The start, as Unity's scene file and player would do it: builds the scene, runs a frame a typed line.
 using TMPro;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -12,65 +11,55 @@ public static class Program
     public static follower follow;
     public static gamedm manager;
 
-    static Transform Child(Transform child, Transform parent, Vector3 at)
+    static Transform Place(Transform transform, Vector3 at, Transform parent = null)
     {
-        child.parent = parent;
-        child.localPosition = at;
-        return child;
+        transform.parent = parent;
+        transform.localPosition = at;
+        return transform;
     }
 
-    static Collider Box(string name, Vector3 at, Vector3 size, int layer)
+    // A solid box on the ground (8) or wall (9) layer, else a trigger tagged with its name.
+    static void Box(string name, Vector3 at, Vector3 size, int layer = 0)
     {
-        var box = new GameObject(name) { layer = layer }.AddComponent<Collider>();
-        box.transform.position = at;
+        var box = new GameObject { layer = layer, tag = name }.AddComponent<Collider>();
+        Place(box.transform, at);
         box.size = size;
-        return box;
-    }
-
-    static void Trigger(string tag, Vector3 at)
-    {
-        var box = Box(tag, at, new Vector3(2, 1, 2), 0);
-        box.isTrigger = true;
-        box.gameObject.tag = tag;
+        box.isTrigger = layer == 0;
     }
 
     public static void BuildScene()
     {
-        look = new GameObject("Camera").AddComponent<CamFPS>();
-        var body = new GameObject("Player");
-        body.transform.position = new Vector3(0, 1, 0);
+        look = new GameObject().AddComponent<CamFPS>();
+        var body = Place(new GameObject().transform, new(0, 1, 0)).gameObject;
         player = body.AddComponent<movement>();
         player.controller = body.AddComponent<CharacterController>();
         look.orientation = body.transform;
-        player.cam = Child(look.transform, body.transform, new Vector3(0, 1, 0));
-        player.Foot = Child(new GameObject("Foot").transform, body.transform, new Vector3(0, -1, 0));
-        player.mesh = Child(new GameObject("Mesh").transform, body.transform, new Vector3(0, 0, 0));
-        player.groundMask = new LayerMask { value = 1 << 8 };
-        player.wall = new LayerMask { value = 1 << 9 };
-        Box("Floor", new Vector3(0, -0.5f, 0), new Vector3(100, 1, 100), 8);
-        Box("Wall", new Vector3(3, 5, 0), new Vector3(1, 10, 60), 9);
-        Trigger("kiw", new Vector3(0, 0.5f, -3));
-        Trigger("wiw", new Vector3(-3, 0.5f, 0));
-        var cubeObject = new GameObject("Cube");
-        cubeObject.transform.position = new Vector3(-6, 0.5f, 6);
-        cube = cubeObject.AddComponent<Rigidbody>();
-        cubeObject.AddComponent<PlyrMvmnt>().Cube = cube;
-        follow = new GameObject("FollowCamera").AddComponent<follower>();
-        follow.Pcube = cubeObject.transform;
-        follow.offset = new Vector3(0, 2, -5);
-        manager = new GameObject("GameManager").AddComponent<gamedm>();
-        manager.gameOverText = new GameObject("GameOverText").AddComponent<TextMeshProUGUI>();
-        manager.gameWintxt = new GameObject("GameWinText").AddComponent<TextMeshProUGUI>();
+        player.cam = Place(look.transform, new(0, 1, 0), body.transform);
+        player.Foot = Place(new GameObject().transform, new(0, -1, 0), body.transform);
+        player.mesh = Place(new GameObject().transform, new(), body.transform);
+        player.groundMask.value = 1 << 8;
+        player.wall.value = 1 << 9;
+        Box("Floor", new(0, -0.5f, 0), new(100, 1, 100), 8);
+        Box("Wall", new(3, 5, 0), new(1, 10, 60), 9);
+        Box("kiw", new(0, 0.5f, -3), new(2, 1, 2));
+        Box("wiw", new(-3, 0.5f, 0), new(2, 1, 2));
+        cube = Place(new GameObject().transform, new(-6, 0.5f, 6)).gameObject.AddComponent<Rigidbody>();
+        cube.gameObject.AddComponent<PlyrMvmnt>().Cube = cube;
+        follow = new GameObject().AddComponent<follower>();
+        follow.Pcube = cube.transform;
+        follow.offset = new(0, 2, -5);
+        manager = new GameObject().AddComponent<gamedm>();
+        manager.gameOverText = new GameObject().AddComponent<TextMeshProUGUI>();
+        manager.gameWintxt = new GameObject().AddComponent<TextMeshProUGUI>();
         body.AddComponent<thebigdie>().gameManager = manager;
         body.AddComponent<thebigwoiin>().gameManager = manager;
     }
 
-    static string State(int frame)
+    public static string State()
     {
-        var cam = look.transform;
-        return $"#{frame} pos {player.transform.position} sp {player.currentsp:F2} grounded {player.isGrounded}"
-            + $" | cam y {cam.localPosition.y:F2} pitch {cam.localEulerAngles.x:F2} tilt {cam.localEulerAngles.z:F2}"
-            + $" | height {player.controller.height:F2} mesh {player.mesh.localScale} yaw {player.transform.localEulerAngles.y:F2}"
+        Transform body = player.transform, cam = look.transform;
+        return $"pos {body.position} sp {player.currentsp:F2} grounded {player.isGrounded} yaw {body.localEulerAngles.y:F2}"
+            + $" | cam y {cam.localPosition.y:F2} angles {cam.localEulerAngles} | height {player.controller.height:F2} mesh {player.mesh.localScale}"
             + $" | cube {cube.transform.position} | follow {follow.transform.position} {follow.transform.localEulerAngles}"
             + $" | cursor {Cursor.lockState} visible {Cursor.visible}"
             + (manager.gameOverText.gameObject.activeSelf ? " | GAME OVER" : "")
@@ -87,7 +76,7 @@ public static class Program
         for (int frame = 1; !quit && (line = Console.ReadLine()) != null; frame++)
         {
             PlayerLoop.Frame(line);
-            Console.WriteLine(State(frame));
+            Console.WriteLine($"#{frame} {State()}");
         }
         if (quit)
         {

@@ -1,11 +1,11 @@
-// Stand-in for Unity's scene manager and TextMeshPro, not Unity's code (see UnityEngine.cs).
+// Stand-in for Unity's scene manager and TextMeshPro, not Unity's code.
 namespace UnityEngine.SceneManagement
 {
     public record struct Scene(int buildIndex);
 
     public static class SceneManager
     {
-        // The host's scene builders, by build index.
+        // The host's scene builders.
         public static readonly List<Action> scenes = [];
         static Scene active;
         static int? pending;
@@ -13,7 +13,7 @@ namespace UnityEngine.SceneManagement
         public static Scene GetActiveScene() => active;
         public static void LoadScene(int sceneBuildIndex) => pending = sceneBuildIndex;
 
-        // Before a frame: drops every object and builds the scene asked for.
+        // Before a frame: drops all objects and builds the scene asked for.
         internal static void Apply()
         {
             if (pending is int index)

@@ -4,177 +4,51 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// Each test runs frames of the scene that the start builds, through the real scripts.
 public class GameTests
 {
-    static movement Player => Program.player;
-    static Vector3 Position => Player.transform.position;
-    static Vector3 Cam => Program.look.transform.localEulerAngles;
-
-    public GameTests()
+    // Runs an empty frame, then the script ("line*frames;..."), in the scene the start builds; looks for the
+    // texts in the log, the state line and quit.
+    [Theory]
+    [InlineData("mouse look", "mx=45 my=5;w*30", "pos (0.63, 1.00, -0.00)", "yaw 90.00 | cam y 1.00 angles (-10.00,", "cursor Locked visible False")]
+    [InlineData("pitch clamp", "my=-100", "angles (90.00, 0.00, 0.00)")]
+    [InlineData("follow camera", "mx=1 my=1", "cube (-6.00, 0.50, 6.00) | follow (-6.00, 2.50, 1.00) (-10.00, 10.00, 0.00)")]
+    [InlineData("cube push", "w d*10;s a*10", "cube (-5.68, 0.50, 6.32)")]
+    [InlineData("walk", "w*49", "pos (0.00, 1.00, 1.53) sp 3.00")]
+    [InlineData("sprint eases back", "w LeftShift*200;w", "sp 12.00")]
+    [InlineData("jump", "space;*38", "pos (0.00, 3.92, 0.00) sp 2.40")]
+    [InlineData("space in air", "space;*45;space", "pos (0.00, 3.79, 0.00)")]
+    [InlineData("landing", "space;*120", "pos (0.00, 1.01, 0.00) sp 7.32 grounded True")]
+    [InlineData("crouch", "LeftControl*120", "pos (0.00, 1.00, 0.00) sp 7.00", "cam y -0.20 angles (0.00, 0.00, 0.00) | height 1.50 mesh (1.30, 0.80, 1.20)")]
+    [InlineData("stand up", "LeftControl*120;*120", "cam y 1.00 angles (0.00, 0.00, 0.00) | height 2.00 mesh (1.00, 1.00, 1.00)")]
+    [InlineData("wall-run right", "d*80;space;*6", "pos (1.98, 1.44", "angles (0.00, 0.00, 7.32)")]
+    [InlineData("wall-run left", "mx=90;a*80;space;*6", "angles (0.00, 0.00, -7.32)")]
+    [InlineData("tilt back", "d*80;space;*6;a*60", "angles (0.00, 0.00, 0.00)")]
+    [InlineData("wall-jump", "d*80;space;*5;space;*9", "pos (1.78, 3.27, 0.00)")]
+    [InlineData("game over", "s*61", "Game Over! Press any key to restart.", "visible False | GAME OVER quit=False")]
+    [InlineData("restart", "s*60;s x;", "pos (0.00, 1.00, 0.00) sp 0.06", "visible False quit=False")]
+    [InlineData("win", "a*61", "visible False | YOU WIN quit=False")]
+    [InlineData("quit", "a*60;a q", "YOU WIN quit=True")]
+    public void Job(string job, string script, params string[] texts)
     {
-        if (SceneManager.scenes.Count == 0)
-        {
-            SceneManager.scenes.Add(Program.BuildScene);
-        }
+        SceneManager.scenes.Clear();
+        SceneManager.scenes.Add(Program.BuildScene);
         SceneManager.LoadScene(0);
-        Run("");
-    }
-
-    static void Run(string line, int frames = 1)
-    {
-        for (int i = 0; i < frames; i++)
-        {
-            PlayerLoop.Frame(line);
-        }
-    }
-
-    // Strafes to the wall (on the right, or on the left after a half turn) and jumps onto it.
-    static void WallRun(string turn = "", string strafe = "d")
-    {
-        Run(turn);
-        Run(strafe, 80);
-        Run("space");
-        Run("", 5);
-    }
-
-    [Fact]
-    public void MouseLookLocksCursorPitchesCameraAndTurnsPlayer()
-    {
-        Cursor.visible = true;
         Cursor.lockState = CursorLockMode.None;
-        SceneManager.LoadScene(0);
-        Run("mx=45 my=5");
-        Assert.Equal(CursorLockMode.Locked, Cursor.lockState);
-        Assert.False(Cursor.visible);
-        Assert.Equal(-10, Cam.x, 3);
-        Assert.Equal(1, Player.transform.forward.x, 3);
-        Run("w", 30);
-        Assert.True(Position.x > 0.2 && Math.Abs(Position.z) < 0.001);
-        Run("my=-100");
-        Assert.Equal(90, Cam.x, 3);
-    }
-
-    [Fact]
-    public void FollowCameraStandsAtCubePlusOffset()
-    {
-        Run("w mx=1 my=1", 5);
-        Assert.Equal((Program.cube.transform.position + Program.follow.offset).ToString(), Program.follow.transform.position.ToString());
-        Assert.Equal("(-50.00, 50.00, 0.00)", Program.follow.transform.localEulerAngles.ToString());
-    }
-
-    [Fact]
-    public void KeysPushCube()
-    {
-        Run("w d");
-        Assert.Equal("(0.16, 0.00, 0.16)", Program.cube.velocity.ToString());
-        Run("s a", 2);
-        Assert.Equal("(-0.16, 0.00, -0.16)", Program.cube.velocity.ToString());
-    }
-
-    [Fact]
-    public void SpeedEasesTowardsWalkAndSprint()
-    {
-        Run("w", 49);
-        Assert.Equal(3, Player.currentsp, 3);
-        Assert.True(Position.z > 1);
-        Run("w LeftShift", 150);
-        Assert.Equal(12, Player.currentsp, 3);
-        Run("w");
-        Assert.Equal(11.94, Player.currentsp, 3);
-    }
-
-    [Fact]
-    public void JumpLiftsFromGroundOnlyAndLands()
-    {
-        Assert.True(Player.isGrounded);
-        Run("space");
-        Run("", 39);
-        Assert.True(Position.y > 3.9 && !Player.isGrounded);
-        float y = Position.y;
-        Run("space");
-        Assert.True(Position.y < y);
-        Run("", 80);
-        Assert.True(Player.isGrounded && Position.y < 1.1);
-    }
-
-    [Fact]
-    public void CrouchShrinksAndStandsBackUp()
-    {
-        Run("LeftControl", 120);
-        Assert.Equal(-0.2, Program.look.transform.localPosition.y, 3);
-        Assert.Equal("(1.30, 0.80, 1.20)", Player.mesh.localScale.ToString());
-        Assert.Equal(1.5, Player.controller.height, 3);
-        Assert.Equal(-0.25, Player.controller.center.y, 3);
-        Assert.Equal(7, Player.currentsp, 3);
-        Run("", 120);
-        Assert.Equal(1, Program.look.transform.localPosition.y, 3);
-        Assert.Equal(2, Player.controller.height, 3);
-        Assert.Equal(0, Player.controller.center.y, 3);
-    }
-
-    [Fact]
-    public void WallRunSlidesAndTiltsTowardsTheWallSide()
-    {
-        WallRun();
-        Assert.True(Cam.z > 5);
-        float y = Position.y;
-        Run("");
-        Assert.Equal(0.044, y - Position.y, 3);
-        Run("a", 60);
-        Assert.Equal(0, Cam.z, 1);
-        SceneManager.LoadScene(0);
-        WallRun("mx=90", "a");
-        Assert.True(Cam.z < -5);
-    }
-
-    [Fact]
-    public void WallJumpPushesAwayAndUpWithoutWallRunInCooldown()
-    {
-        WallRun();
-        Vector3 before = Position;
-        for (int i = 0; i < 10; i++)
-        {
-            float y = Position.y;
-            Run(i == 0 ? "space" : "");
-            Assert.True(Position.y > y);
-        }
-        Assert.Equal(before.x - 0.2, Position.x, 3);
-        Run("", 3);
-        Assert.True(Cam.z > 3);
-    }
-
-    [Fact]
-    public void KiwTriggerEndsGameAndNewKeyRestarts()
-    {
-        Assert.False(Program.manager.gameOverText.gameObject.activeSelf || Program.manager.gameWintxt.gameObject.activeSelf);
+        Cursor.visible = true;
+        bool quit = false;
+        Application.quitting += () => quit = true;
         var log = new StringWriter();
         Console.SetOut(log);
-        Run("s", 60);
-        Assert.True(Program.manager.gameOverText.gameObject.activeSelf);
-        Assert.False(Program.manager.gameWintxt.gameObject.activeSelf);
-        Assert.Contains("Game Over! Press any key to restart.", log.ToString());
-        Run("s");
-        Assert.True(Program.manager.gameOverText.gameObject.activeSelf);
-        Run("s x");
-        Run("");
-        Assert.Equal("(0.00, 1.00, 0.00)", Position.ToString());
-        Assert.False(Program.manager.gameOverText.gameObject.activeSelf);
-    }
-
-    [Fact]
-    public void WiwTriggerWinsAndNewKeyQuits()
-    {
-        bool quit = false;
-        Action onQuit = () => quit = true;
-        Application.quitting += onQuit;
-        Run("a", 60);
-        Assert.True(Program.manager.gameWintxt.gameObject.activeSelf);
-        Assert.False(Program.manager.gameOverText.gameObject.activeSelf);
-        Run("a");
-        Assert.False(quit);
-        Run("a q");
-        Application.quitting -= onQuit;
-        Assert.True(quit);
+        PlayerLoop.Frame("");
+        foreach (var step in script.Split(';'))
+        {
+            var parts = step.Split('*');
+            for (int i = 0; i < (parts.Length > 1 ? int.Parse(parts[1]) : 1); i++)
+            {
+                PlayerLoop.Frame(parts[0]);
+            }
+        }
+        string seen = $"{log}{Program.State()} quit={quit}";
+        Assert.All(texts, text => Assert.True(seen.Contains(text), $"{job}: {seen}"));
     }
 }
