@@ -18,7 +18,7 @@ public static class Program
         return transform;
     }
 
-    // A solid box on the ground (8) or wall (9) layer, else a trigger tagged with its name.
+    // A box tagged with its name: solid on the ground (8) or wall (9) layer, else a trigger.
     static void Box(string name, Vector3 at, Vector3 size, int layer = 0)
     {
         var box = new GameObject { layer = layer, tag = name }.AddComponent<Collider>();
@@ -55,6 +55,14 @@ public static class Program
         body.AddComponent<thebigwoiin>().gameManager = manager;
     }
 
+    // Registers the scene as build index 0 and loads it before the next frame.
+    public static void Load()
+    {
+        SceneManager.scenes.Clear();
+        SceneManager.scenes.Add(BuildScene);
+        SceneManager.LoadScene(0);
+    }
+
     public static string State()
     {
         Transform body = player.transform, cam = look.transform;
@@ -70,8 +78,7 @@ public static class Program
     {
         bool quit = false;
         Application.quitting += () => quit = true;
-        SceneManager.scenes.Add(BuildScene);
-        SceneManager.LoadScene(0);
+        Load();
         string line;
         for (int frame = 1; !quit && (line = Console.ReadLine()) != null; frame++)
         {

@@ -211,7 +211,8 @@ public static class PlayerLoop
         All<Rigidbody>().ForEach(b => b.transform.position += b.velocity * Time.deltaTime);
         scripts.ForEach(s => s.Send("Update"));
         // Each new overlap with a trigger, both ways: a's scripts get b.
-        var now = All<Collider>().SelectMany(a => All<Collider>().Where(b => a != b && (a.isTrigger || b.isTrigger) && a.Overlaps(b)).Select(b => (a, b))).ToList();
+        var colliders = All<Collider>();
+        var now = colliders.SelectMany(a => colliders.Where(b => a != b && (a.isTrigger || b.isTrigger) && a.Overlaps(b)).Select(b => (a, b))).ToList();
         foreach (var (a, b) in now.Except(touching))
         {
             scripts.Where(s => s.gameObject == a.gameObject).ToList().ForEach(s => s.Send("OnTriggerEnter", b));

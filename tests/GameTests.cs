@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -30,9 +29,7 @@ public class GameTests
     [InlineData("quit", "a*60;a q", "YOU WIN quit=True")]
     public void Job(string job, string script, params string[] texts)
     {
-        SceneManager.scenes.Clear();
-        SceneManager.scenes.Add(Program.BuildScene);
-        SceneManager.LoadScene(0);
+        Program.Load();
         Cursor.lockState = CursorLockMode.None;
         Cursor.visible = true;
         bool quit = false;
