@@ -22,7 +22,7 @@ public class GameTests
     [InlineData("wall-run right", "d*80;space;*6", "pos (1.98, 1.44", "angles (0.00, 0.00, 7.32)")]
     [InlineData("wall-run left", "mx=90;a*80;space;*6", "angles (0.00, 0.00, -7.32)")]
     [InlineData("tilt back", "d*80;space;*6;a*60", "angles (0.00, 0.00, 0.00)")]
-    [InlineData("wall-jump", "d*80;space;*5;space;*9", "pos (1.78, 3.27, 0.00)")]
+    [InlineData("wall-jump", "d*80;space;*5;space;*130", "pos (-18.62, 1.02, 0.00)")]
     [InlineData("game over", "s*61", "Game Over! Press any key to restart.", "visible False | GAME OVER quit=False")]
     [InlineData("restart", "s*60;s x;", "pos (0.00, 1.00, 0.00) sp 0.06", "visible False quit=False")]
     [InlineData("win", "a*61", "visible False | YOU WIN quit=False")]

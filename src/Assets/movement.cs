@@ -124,9 +124,8 @@ public class movement : MonoBehaviour
             if ((isWallLeft || isWallRight) && !isGrounded && wallJumpTimer <= 0f)
             {
                 Vector3 wallJumpDir = isWallLeft ? transform.right : -transform.right;
-                velocity.x = 0f;
-                velocity.z = 0f;
-                controller.Move(wallJumpDir.normalized * wallJumpHorizontalForce * Time.deltaTime);
+                velocity.x = wallJumpDir.x * wallJumpHorizontalForce;
+                velocity.z = wallJumpDir.z * wallJumpHorizontalForce;
                 velocity.y = wallJumpVerticalForce;
                 isWallJumping = true;
                 wallJumpTimer = wallJumpCooldown;
@@ -170,6 +169,8 @@ public class movement : MonoBehaviour
         if (isWallJumping && isGrounded)
         {
             isWallJumping = false;
+            velocity.x = 0f;
+            velocity.z = 0f;
         }
     }
 }
