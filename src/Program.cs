@@ -9,7 +9,7 @@ public static class Program
     public static movement player;
     public static Rigidbody cube;
     public static follower follow;
-    public static gamedm manager;
+    public static GameManager manager;
 
     static Transform Place(Transform transform, Vector3 at, Transform parent = null)
     {
@@ -48,7 +48,7 @@ public static class Program
         follow = new GameObject().AddComponent<follower>();
         follow.Pcube = cube.transform;
         follow.offset = new(0, 2, -5);
-        manager = new GameObject().AddComponent<gamedm>();
+        manager = new GameObject().AddComponent<GameManager>();
         manager.gameOverText = new GameObject().AddComponent<TextMeshProUGUI>();
         manager.gameWintxt = new GameObject().AddComponent<TextMeshProUGUI>();
         body.AddComponent<thebigdie>().gameManager = manager;

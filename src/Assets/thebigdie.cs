@@ -3,7 +3,7 @@ using UnityEngine;
 
 public class thebigdie : MonoBehaviour
 {
-    public gamedm gameManager;
+    public GameManager gameManager;
 
     void OnTriggerEnter(Collider other)
     {

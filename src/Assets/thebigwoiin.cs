@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class thebigwoiin : MonoBehaviour
 {
-    public gamedm gameManager;
+    public GameManager gameManager;
 
     void OnTriggerEnter(Collider other)
     {
