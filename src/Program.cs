@@ -44,7 +44,7 @@ public static class Program
         Box("kiw", new(0, 0.5f, -3), new(2, 1, 2));
         Box("wiw", new(-3, 0.5f, 0), new(2, 1, 2));
         cube = Place(new GameObject().transform, new(-6, 0.5f, 6)).gameObject.AddComponent<Rigidbody>();
-        cube.gameObject.AddComponent<PlyrMvmnt>().Cube = cube;
+        cube.gameObject.AddComponent<PlayerMovement>().Cube = cube;
         follow = new GameObject().AddComponent<follower>();
         follow.Pcube = cube.transform;
         follow.offset = new(0, 2, -5);

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class PlyrMvmnt : MonoBehaviour
+public class PlayerMovement : MonoBehaviour
 {
     public Rigidbody Cube;
     public float Horizontal = 400f;
